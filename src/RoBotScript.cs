@@ -1,7 +1,7 @@
 using UnityEngine;
 /// <summary>
 /// Enemy that descends to a random height, drifts sideways to a random column, then descends again;
-/// reaching x &lt;= -4.25 ends the player's run.
+/// reaching y &lt;= -4.25 ends the player's run.
 /// </summary>
 public class RoBotScript : MonoBehaviour
 {
@@ -115,7 +115,7 @@ public class RoBotScript : MonoBehaviour
             }
             
         }
-        if (transform.position.x <= -4.25f)
+        if (transform.position.y <= -4.25f)
         {
             PacmanScript.isStopMove = true;
             PacmanScript.isPlayerDie = true;
