@@ -96,7 +96,7 @@ namespace UnityEngine {
 
 		public WWW(string url) {
 			try {
-				using (HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(5) }) {
+				using (HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(3) }) {
 					byte[] body = http.GetByteArrayAsync(url).GetAwaiter().GetResult();
 					text = Encoding.UTF8.GetString(body);
 					texture = new Texture2D();
