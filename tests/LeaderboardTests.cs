@@ -29,7 +29,12 @@ public class LeaderboardTests : GameTest {
 		Assert.Contains(listed.Count + " Bảo Anh 12", listed);
 		Assert.Null(Find("Loading"));
 		Assert.Null(Find("Load"));
-		Run("click back", "wait 0.1");
+	}
+
+	[Fact]
+	public void BackButtonLoadsTheMenu() {
+		Application.LoadLevel("GameLeaderboard");
+		Run("wait 0.1", "click back", "wait 0.1");
 		Assert.Equal("GameMenu", Application.loadedLevelName);
 	}
 

@@ -28,8 +28,11 @@ public class RoundTests : GameTest {
 		x = Position("Pacman").x;
 		Run("wait 0.1");
 		Assert.NotEqual(x, Position("Pacman").x);
-		Run("space");
+		Run("space", "wait 1");
 		Assert.Equal(5, PacmanScript.sodan);
+		x = Position("Pacman").x;
+		Run("wait 0.1");
+		Assert.NotEqual(x, Position("Pacman").x);
 	}
 
 	[Fact]

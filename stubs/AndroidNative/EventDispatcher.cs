@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 namespace UnionAssets.FLE {
 	public class CEvent {
-		public string name;
 		public object data;
 	}
 
@@ -32,7 +31,7 @@ namespace UnionAssets.FLE {
 			List<DataEventHandlerFunction> list;
 			if (listeners.TryGetValue(eventName, out list)) {
 				foreach (DataEventHandlerFunction handler in list.ToArray()) {
-					handler(new CEvent { name = eventName, data = data });
+					handler(new CEvent { data = data });
 				}
 			}
 		}

@@ -34,9 +34,6 @@ namespace UnityEngine {
 			Engine.roots.Add(this);
 		}
 		public Transform transform { get; private set; }
-		public bool activeSelf {
-			get { return active; }
-		}
 		public void SetActive(bool value) {
 			active = value;
 		}
