@@ -73,7 +73,7 @@ public abstract class GameTest : IDisposable {
 		Run("wait 0.1");
 	}
 
-	/// <summary>Ends the round by the way a test names, then waits for the game-over panel.</summary>
+	/// <summary>Empties the ammo, then waits for the out-of-ammo panel.</summary>
 	protected static void EndByOutOfAmmo() {
 		PacmanScript.sodan = 0;
 		Run("wait 0.1");

@@ -57,14 +57,9 @@ namespace UnityEngine {
 		}
 	}
 
+	/// <summary>Nothing reads a sprite's rectangle here, so its values are not kept.</summary>
 	public struct Rect {
-		public float x, y, width, height;
-
 		public Rect(float x, float y, float width, float height) {
-			this.x = x;
-			this.y = y;
-			this.width = width;
-			this.height = height;
 		}
 	}
 
