@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Bitrave.Azure;
 using Facebook;
 using UnityEngine;
 using Xunit;
@@ -21,12 +22,14 @@ public abstract class GameTest : IDisposable {
 		FB.deviceId = FB.deviceName = FB.lastPost = null;
 		AndroidMessage.lastShown = null;
 		AndroidInAppPurchaseManager.instance.paid = false;
+		AzureMobileServices.path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
 		Console.SetOut(printed);
 		Host.Start();
 	}
 
 	public void Dispose() {
 		Console.SetOut(console);
+		File.Delete(AzureMobileServices.path);
 	}
 
 	protected static void Run(params string[] commands) {

@@ -1,9 +1,13 @@
 // Stand-in for the Azure Mobile Services client and its table service, which are not rebuilt:
-// written from its callers, an in-memory table per item type for the life of the process. Rows
-// are copies, so a caller's change reaches the table only through Insert or Update.
+// written from its callers, a table kept as JSON in the file at AzureMobileServices.path (by
+// default leaderboard.json in the system's temp folder), so that its rows outlive a run; deleting
+// the file empties the leaderboard. Rows are copies read from the file, so a caller's change
+// reaches the table only through Insert or Update.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
+using System.Text.Json;
 
 namespace Bitrave.Azure {
 	public class AzureResponse<T> {
@@ -11,43 +15,32 @@ namespace Bitrave.Azure {
 	}
 
 	public class AzureMobileServices {
-		static readonly Dictionary<Type, List<object>> tables = new Dictionary<Type, List<object>>();
-		static int lastId;
+		public static string path = Path.Combine(Path.GetTempPath(), "leaderboard.json");
+		static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
 
 		public AzureMobileServices(string endpoint, string applicationKey) {
 		}
 		public void Where<T>(Func<T, bool> predicate, Action<AzureResponse<List<T>>> callback) {
-			List<T> rows = new List<T>();
-			foreach (T row in Table<T>()) {
-				if (predicate(row)) {
-					rows.Add(Copy(row));
-				}
-			}
-			callback(new AzureResponse<List<T>> { ResponseData = rows });
+			callback(new AzureResponse<List<T>> { ResponseData = Read<T>().FindAll(row => predicate(row)) });
 		}
 		public void Insert<T>(T item) {
-			typeof(T).GetField("Id").SetValue(item, (++lastId).ToString());
-			Table<T>().Add(Copy(item));
+			List<T> table = Read<T>();
+			typeof(T).GetField("Id").SetValue(item, Guid.NewGuid().ToString());
+			table.Add(item);
+			File.WriteAllText(path, JsonSerializer.Serialize(table, options));
 		}
 		public void Update<T>(T item) {
 			FieldInfo id = typeof(T).GetField("Id");
-			List<object> table = Table<T>();
+			List<T> table = Read<T>();
 			int index = table.FindIndex(row => Equals(id.GetValue(row), id.GetValue(item)));
 			if (index >= 0) {
-				table[index] = Copy(item);
+				table[index] = item;
+				File.WriteAllText(path, JsonSerializer.Serialize(table, options));
 			}
 		}
 
-		static List<object> Table<T>() {
-			List<object> table;
-			if (!tables.TryGetValue(typeof(T), out table)) {
-				tables[typeof(T)] = table = new List<object>();
-			}
-			return table;
-		}
-
-		static T Copy<T>(T item) {
-			return (T)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(item, null);
+		static List<T> Read<T>() {
+			return File.Exists(path) ? JsonSerializer.Deserialize<List<T>>(File.ReadAllText(path), options) : new List<T>();
 		}
 	}
 }
