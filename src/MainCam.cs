@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using Bitrave.Azure;
 using Facebook;
 using Facebook.MiniJSON;
@@ -66,14 +67,11 @@ public class MainCam : MonoBehaviour {
 	}
 
 	void GetAllScore(AzureResponse<List<PacMonster>> response) {
-		List<PacMonster> pmlist = response.ResponseData;
+		List<PacMonster> pmlist = response.ResponseData.OrderByDescending(p => p.Score).ToList();
 		for (int i=0;i<pmlist.Count; i++) {
 			_leaderboardItems.Add(pmlist[i]);
-			
-			if(i == pmlist.Count-1){
-				isLoaded = true;
-			}
 		}
+		isLoaded = true;
 	}
 
 	IEnumerator getAvatar(){
@@ -114,13 +112,10 @@ public class MainCam : MonoBehaviour {
 			score.GetComponent<UnityEngine.UI.Text>().text = _leaderboardItems[i].Score.ToString();
 			score.GetComponent<UnityEngine.UI.Text>().fontSize = Convert.ToInt32(Screen.height*0.045);
 			
-			if(i == _leaderboardItems.Count-1){
-				GameObject.Find ("Loading").SetActive (false);
-				GameObject.Find ("Load").SetActive (false);
-			}
-			
 			i++;
 		}
+		GameObject.Find ("Loading").SetActive (false);
+		GameObject.Find ("Load").SetActive (false);
 	}
 	
 }

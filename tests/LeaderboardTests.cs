@@ -22,13 +22,12 @@ public class LeaderboardTests : GameTest {
 
 	[Fact]
 	public void MyBestIsInsertedAndEveryRowListed() {
+		new AzureMobileServices("", "").Insert(new PacMonster { FbID = "insert-2", Username = "Minh", Score = 3 });
 		new AzureMobileServices("", "").Insert(new PacMonster { FbID = "insert-0", Username = "Lan", Score = 30 });
 		PlayerPrefs.SetString("best", CodeScript.Encode("12"));
 		Run("fb insert-1 Bảo Anh", "click btnLeaderboard", "wait 0.2");
 		Assert.Equal(12, Rows("insert-1")[0].Score);
-		List<string> listed = Listed();
-		Assert.Contains(listed.Count + " Bảo Anh 12", listed);
-		Assert.Contains("1 Lan 30", listed);
+		Assert.Equal(new[] { "1 Lan 30", "2 Bảo Anh 12", "3 Minh 3" }, Listed());
 		Assert.Null(Find("Loading"));
 		Assert.Null(Find("Load"));
 	}
