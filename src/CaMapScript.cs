@@ -33,9 +33,11 @@ public class CaMapScript : MonoBehaviour {
 
 	}
 	void ApplyDamage(int damage){
+		if (health <= 0) return;
 		animator.SetTrigger("isDame");
 		transform.Translate (new Vector3(0,0.3f));
 		if (damage == 3 && health ==3) {
+			health -= damage;
 			
 			float ranx = Random.Range(-2.5f,2.5f);
 			float rany = Random.Range(-1.0f,4);

@@ -48,6 +48,7 @@ public class HaMaScript : MonoBehaviour {
 	/// branches below. Any other hit resets the combo and takes health away.
 	/// </summary>
 	void ApplyDamage(int damage){
+		if (health <= 0) return;
 		animator.SetTrigger("isDame");
 		// Each hit knocks the enemy 0.3 units back up the screen, which delays it reaching the
 		// bottom line.
@@ -57,6 +58,7 @@ public class HaMaScript : MonoBehaviour {
 		// gives diemPer points, +1 ammo and a gun pickup. Each one-shot kill raises diemPer by
 		// one.
 		if (damage == 3 && health == 3) {
+			health -= damage;
 			// The pickup spawns at a random spot in x -2.5..2.5, y -1..4. It is rolled even in the
 			// diemPer 5 branch, which doesn't use it.
 			float randomX = Random.Range (-2.5f, 2.5f);

@@ -53,10 +53,12 @@ public class Nam1Script : MonoBehaviour {
 	/// and an ammo box, and 7 or more gives a gun pickup.
 	/// </summary>
 	void ApplyDamage(int damage){
+		if (health <= 0) return;
 		animator.SetTrigger("isDame");
 		// Each hit knocks the enemy 0.3 units back up the screen.
 		transform.Translate (new Vector3 ( 0, 0.3f));
 		if (damage == 3 && health == 2) {
+			health -= damage;
 			// The pickup position is random in x -2.5..2.5 and y -1..4. Only the 6 and 7+ branches
 			// place a pickup there.
 			float randomX = Random.Range (-2.5f, 2.5f);

@@ -53,10 +53,12 @@ public class NamScript : MonoBehaviour {
 	/// gun.
 	/// </summary>
 	void ApplyDamage(int damage){
+		if (health <= 0) return;
 		animator.SetTrigger("isDame");
 		// The knockback of 0.3 units upward is applied on every hit, fatal or not.
 		transform.Translate (new Vector3 ( 0, 0.3f));
 		if (damage == 3 && health == 2) {
+			health -= damage;
 			// The random pickup spot is x -2.5..2.5, y -1..4.
 			float randomX = Random.Range (-2.5f, 2.5f);
 			float randomY = Random.Range (-1.0f, 4.0f);

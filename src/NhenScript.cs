@@ -51,6 +51,7 @@ public class NhenScript : MonoBehaviour {
 
     void ApplyDamage(int damage)
     {
+		if (health < 1) return;
 		// It has no knockback and no combo. Any damage just counts down.
 		health = health - damage;
 		if (health < 1) {

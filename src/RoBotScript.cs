@@ -135,10 +135,12 @@ public class RoBotScript : MonoBehaviour
     /// </summary>
     void ApplyDamage(int damage)
     {
+        if (health <= 0) return;
         animator.SetTrigger("isdame");
         transform.Translate(new Vector3(0, 0.3f));
         if (damage == 3 && health==3)
         {
+            health -= damage;
             float dox = UnityEngine.Random.Range(-2.5f, 2.5f);
             float doy = UnityEngine.Random.Range(-1f, 4f);
             
