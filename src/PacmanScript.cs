@@ -209,7 +209,7 @@ public class PacmanScript : MonoBehaviour {
 		}
 		if(Input.GetKey(KeyCode.Space))
 		{
-			if(!isShot)
+			if(sodan > 0 && !isShot && !isPlayerDie)
 			{
 				Shot();
 			}
