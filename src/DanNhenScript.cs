@@ -7,7 +7,7 @@ public class DanNhenScript : MonoBehaviour {
 	}
 	
 	void Update () {
-		GetComponent<AudioSource>().volume = (float)PlayerPrefs.GetInt ("effect");
+		GetComponent<AudioSource>().volume = PlayerPrefs.GetInt ("effect");
 		transform.Translate (new Vector2 (0, moveY*Time.deltaTime*60));
 		if (transform.position.y <= -6f) {
 			Destroy (gameObject);

@@ -30,7 +30,7 @@ public class DanScript : MonoBehaviour {
     }
     // Update is called once per frame
     void Update() {
-        GetComponent<AudioSource>().volume = (float)PlayerPrefs.GetInt("effect");
+        GetComponent<AudioSource>().volume = PlayerPrefs.GetInt("effect");
         // 0.25 per frame at 50 fps, about 12.5 units per second at any frame rate.
         transform.Translate(new Vector3(0, 0.25f * Time.deltaTime * 50));
         

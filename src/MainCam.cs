@@ -101,7 +101,7 @@ public class MainCam : MonoBehaviour {
 			
 			Transform avatar = myObject.transform.GetChild(1);
 			avatar.GetComponent<UnityEngine.UI.Image>().sprite = _leaderboardItems[i].Avatar;
-			avatar.GetComponent<UnityEngine.UI.Image>().GetComponent<UnityEngine.UI.Graphic>().color = new Color(255, 255, 255,255);
+			avatar.GetComponent<UnityEngine.UI.Image>().color = new Color(255, 255, 255,255);
 			
 			
 			Transform name = myObject.transform.GetChild(2);

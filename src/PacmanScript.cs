@@ -94,16 +94,16 @@ public class PacmanScript : MonoBehaviour {
 		createMonsters();
 		// Extra monsters, first after 30 seconds then every 40.
 		InvokeRepeating("createMonster2",30f,40f);
-		txtdan.fontSize = (int)((float)Screen.width*0.08f);
-		txtdiem.fontSize = (int)((float)Screen.width*0.07f);
-		txtdan2.fontSize = (int)((float)Screen.width*0.08f);
-		txtScore.fontSize = (int)((float)Screen.width*0.065f);
-		txtBest.fontSize = (int)((float)Screen.width*0.05f);
+		txtdan.fontSize = (int)(Screen.width*0.08f);
+		txtdiem.fontSize = (int)(Screen.width*0.07f);
+		txtdan2.fontSize = (int)(Screen.width*0.08f);
+		txtScore.fontSize = (int)(Screen.width*0.065f);
+		txtBest.fontSize = (int)(Screen.width*0.05f);
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		GameObject.Find("Main Camera").GetComponent<AudioSource>().volume = (float)PlayerPrefs.GetInt("music");
+		GameObject.Find("Main Camera").GetComponent<AudioSource>().volume = PlayerPrefs.GetInt("music");
 		// Reverses direction at the edges, x of plus or minus 3.2, and also sets playerMove2 so a
 		// touch that pauses and resumes continues the new way.
 		if(transform.position.x >=3.2f)

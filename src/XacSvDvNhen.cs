@@ -14,6 +14,6 @@ public class XacSvDvNhen : MonoBehaviour {
 	void Update () {
         // An int setting of 1 gives full volume and 0 silence; other values pass through
         // unclamped.
-        GetComponent<AudioSource>().volume = (float)PlayerPrefs.GetInt("effect");
+        GetComponent<AudioSource>().volume = PlayerPrefs.GetInt("effect");
     }
 }
