@@ -61,13 +61,11 @@ public class MenuScript : MonoBehaviour {
 	}
 	private void LoginShare(FBResult result)
 	{
-		string description = LinkName;
-		
 		FB.Feed(
 			linkCaption: string.Empty,
 			picture: string.Empty,
 			mediaSource: string.Empty,
-			linkName: description,
+			linkName: LinkName,
 			link: Link,
 			toId: string.Empty,
 			actionName: string.Empty,
@@ -107,13 +105,11 @@ public class MenuScript : MonoBehaviour {
 			if (!FB.IsLoggedIn) {
 				FB.Init(OnInitCompleteShare, OnHideUnity);
 			}else {
-				string description = LinkName;
-				
 				FB.Feed(
 					linkCaption: string.Empty,
 					picture: string.Empty,
 					mediaSource: string.Empty,
-					linkName: description,
+					linkName: LinkName,
 					link: Link,
 					toId: string.Empty,
 					actionName: string.Empty,

@@ -136,8 +136,7 @@ public class PlayerUIScript : MonoBehaviour
 		if (_buttonType == ButtonType.btnEffect) {
 			// A missing key reads as 0, so the first press turns the option on; the tick sprite
 			// always mirrors the stored value.
-			int dem = PlayerPrefs.GetInt("effect");
-			if (dem == 1) {
+			if (PlayerPrefs.GetInt("effect") == 1) {
 				PlayerPrefs.SetInt("effect", 0);
 				GameObject.Find("effectTick").GetComponent<SpriteRenderer>().enabled = false;
 			} else {
@@ -147,8 +146,7 @@ public class PlayerUIScript : MonoBehaviour
 		}
 
 		if (_buttonType == ButtonType.btnMusic) {
-			int dem = PlayerPrefs.GetInt("music");
-			if (dem == 1) {
+			if (PlayerPrefs.GetInt("music") == 1) {
 				PlayerPrefs.SetInt("music", 0);
 				GameObject.Find("musicTick").GetComponent<SpriteRenderer>().enabled = false;
 			} else {

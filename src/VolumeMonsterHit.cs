@@ -9,8 +9,7 @@ public class VolumeMonsterHit : MonoBehaviour {
 	void Update () {
         // Read every frame so a change to the setting applies right away; a missing key reads as 0
         // and mutes.
-        int a = PlayerPrefs.GetInt("effect");
-        if(a == 1)
+        if(PlayerPrefs.GetInt("effect") == 1)
         {
 		    GetComponent <AudioSource> ().volume = 0.4f;
         }
