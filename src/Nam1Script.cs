@@ -105,8 +105,8 @@ public class Nam1Script : MonoBehaviour {
 			} else if (PacmanScript.diemPer == 6) {
 				GameObject per = Instantiate (hopdan, new Vector3 (randomX, randomY), Quaternion.identity) as GameObject;
 				Destroy (per, 8f);
-				GameObject per3 = Instantiate (per2, new Vector2 (0f, 0f), Quaternion.identity) as GameObject;
-				Destroy (per3, 1.0f);
+				GameObject perClone = Instantiate (per2, new Vector2 (0f, 0f), Quaternion.identity) as GameObject;
+				Destroy (perClone, 1.0f);
 				PacmanScript.diem = PacmanScript.diem + PacmanScript.diemPer;
 				PacmanScript.diemPer = PacmanScript.diemPer + 1;
 
@@ -141,8 +141,8 @@ public class Nam1Script : MonoBehaviour {
 			} else {
 				GameObject per = Instantiate (sungdoi, new Vector3 (randomX, randomY), Quaternion.identity) as GameObject;
 				Destroy (per, 8f);
-				GameObject per2 = Instantiate (per3, new Vector2 (0f, 0f), Quaternion.identity) as GameObject;
-				Destroy (per2, 1.0f);
+				GameObject perClone = Instantiate (per3, new Vector2 (0f, 0f), Quaternion.identity) as GameObject;
+				Destroy (perClone, 1.0f);
 				PacmanScript.diem = PacmanScript.diem + PacmanScript.diemPer;
 				PacmanScript.diemPer = PacmanScript.diemPer + 1;
 

@@ -178,11 +178,11 @@ public class RoBotScript : MonoBehaviour
             // Destroy takes effect at the end of the frame, so transform.position is still valid
             // for the wreck spawned below.
             Destroy(gameObject);
-			PacmanScript c =GameObject.Find ("Pacman").GetComponent <PacmanScript> ();
+			PacmanScript mainGame =GameObject.Find ("Pacman").GetComponent <PacmanScript> ();
             // An object named "kosinh" does not spawn a replacement when it dies.
             if (name != "kosinh")
 			{
-				c.createMonsters ();
+				mainGame.createMonsters ();
 			}
 			GameObject attackClone1 = Instantiate (xac, gameObject.transform.position, Quaternion.identity) as GameObject;
 			Destroy (attackClone1, 3f);
@@ -214,10 +214,10 @@ public class RoBotScript : MonoBehaviour
             if (health <= 0)
             {
                 Destroy(gameObject);
-                PacmanScript c = GameObject.Find("Pacman").GetComponent<PacmanScript>();
+                PacmanScript mainGame = GameObject.Find("Pacman").GetComponent<PacmanScript>();
                 if (name != "kosinh")
 				{
-                	c.createMonsters();
+                	mainGame.createMonsters();
 				}
                 GameObject attackClone2 = Instantiate (xac, gameObject.transform.position, Quaternion.identity) as GameObject;
 				Destroy (attackClone2, 3f);
